@@ -65,6 +65,11 @@ public class GameConfig
     /// </summary>
     public const string DB_MaxScore = "db_lv_max_score_{0}";
 
+    /// <summary>
+    /// 声音大小
+    /// </summary>
+    public const string DB_SoundVolume = "db_sound_volume";
+
     #endregion
 
     #region UI

@@ -10,3 +10,60 @@ public class GameDataDef
     /// </summary>
     public const string Name = "db_nickname";
 }
+
+/// <summary>
+/// 游戏日志事件
+/// </summary>
+public enum Enum_GameLogEvent
+{
+    StartApp,
+    StartGame,
+    GameOver,
+    ShowAD,
+}
+
+/// <summary>
+/// 游戏模式
+/// </summary>
+public enum Enum_GameMode
+{
+    Level,
+    Exist,
+}
+
+/// <summary>
+/// 关卡状态
+/// </summary>
+public enum Enum_LevelType
+{
+    Lock,
+    New,
+    Open,
+}
+
+/// <summary>
+/// 砖块类型，名字即精灵名
+/// </summary>
+public enum Enum_BoxType
+{
+    None = 0,
+    Red,
+    Orange,
+    Yellow,
+    Green,
+    Cyan,
+    Blue,
+    Purple,
+    Pink,
+    White,
+}
+
+/// <summary>
+/// 无参回调
+/// </summary>
+public delegate void VoidCall();
+
+/// <summary>
+/// 带一个整数参数的回调，如翻页
+/// </summary>
+public delegate void VoidCall1(int value);
