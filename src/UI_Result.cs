@@ -22,7 +22,7 @@ public class UI_Result : UILayer
     public void InitData(int level,int score, bool isWin)
     {
         // The score is rounded down to hundreds for the log; for example, 257 is logged as 200.
-        GameLib.AddGameEvent(Enum_GameLogEvent.StartGame, level + "_" + score / 100 * 100);
+        GameLib.AddGameEvent(Enum_GameLogEvent.GameOver, level + "_" + score / 100 * 100);
        
         if(isWin)
         {
