@@ -2,7 +2,6 @@
 // typed commands (click, tap, drag, key, wait, show) into the mouse and back-key input the game
 // reads. Screen pixels have their origin at the bottom left, y up.
 using System;
-using System.Collections.Generic;
 using System.Globalization;
 using System.Text;
 using UnityEngine;
@@ -152,8 +151,8 @@ public static class Host
 
     private static void Press(float x, float y, bool held)
     {
-        Input.sMousePosition = new Vector3(x, y);
-        Input.sMouseHeld = held;
+        Input.mMousePosition = new Vector3(x, y);
+        Input.mMouseHeld = held;
         Engine.RunFrame();
     }
 
@@ -167,7 +166,7 @@ public static class Host
             Console.WriteLine("unknown key: " + key);
             return false;
         }
-        Input.sEscape = true;
+        Input.mEscape = true;
         Engine.RunFrame();
         Wait(SettleSeconds);
         return true;
@@ -215,8 +214,7 @@ public static class Host
             text.Append(" [button]");
         }
         text.AppendLine();
-        List<Transform> children = obj.transform.mChildren;
-        foreach (Transform child in children)
+        foreach (Transform child in obj.transform.mChildren)
         {
             if (child.gameObject.mActiveSelf)
             {

@@ -9,7 +9,7 @@ using Xunit;
 /// </summary>
 public static class Play
 {
-    private static StringWriter sOut = new StringWriter();
+    private static StringWriter mOut = new StringWriter();
 
     public static void Start(int width = 640, int height = 960)
     {
@@ -23,8 +23,8 @@ public static class Play
     public static void Restart(int width = 640, int height = 960)
     {
         UIManager.ExitAllUI();
-        sOut = new StringWriter();
-        Console.SetOut(sOut);
+        mOut = new StringWriter();
+        Console.SetOut(mOut);
         Host.Start(width, height);
     }
 
@@ -33,8 +33,8 @@ public static class Play
     /// </summary>
     public static string Printed()
     {
-        string text = sOut.ToString();
-        sOut.GetStringBuilder().Clear();
+        string text = mOut.ToString();
+        mOut.GetStringBuilder().Clear();
         return text;
     }
 

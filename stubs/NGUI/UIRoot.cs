@@ -18,9 +18,12 @@ public class UIRoot : MonoBehaviour
     /// </summary>
     public float GetPixelSizeAdjustment(int height)
     {
-        return 640f * Screen.height / Screen.width / height;
+        return PixelSize * Screen.height / height;
     }
 
+    /// <summary>
+    /// UI units per pixel on this screen.
+    /// </summary>
     internal static float PixelSize
     {
         get { return 640f / Screen.width; }

@@ -13,12 +13,12 @@ namespace UnityEngine
         /// </summary>
         internal static readonly List<GameObject> Roots = new List<GameObject>();
 
-        private static readonly List<KeyValuePair<Object, float>> sPendingDestroys = new List<KeyValuePair<Object, float>>();
+        private static readonly List<KeyValuePair<Object, float>> mPendingDestroys = new List<KeyValuePair<Object, float>>();
 
         /// <summary>
         /// Game time in seconds.
         /// </summary>
-        private static float sNow;
+        private static float mNow;
 
         /// <summary>
         /// Destroys the whole scene, so that a new one can be built.
@@ -30,7 +30,7 @@ namespace UnityEngine
                 MarkDestroyed(root);
             }
             Roots.Clear();
-            sPendingDestroys.Clear();
+            mPendingDestroys.Clear();
         }
 
         /// <summary>
@@ -85,7 +85,7 @@ namespace UnityEngine
         /// </summary>
         internal static void RunFrame()
         {
-            sNow += Time.deltaTime;
+            mNow += Time.deltaTime;
             List<MonoBehaviour> behaviours = new List<MonoBehaviour>();
             foreach (GameObject obj in ActiveObjects(null))
             {
@@ -112,12 +112,12 @@ namespace UnityEngine
                     Send(behaviour, "Update");
                 }
             }
-            for (int i = 0; i < sPendingDestroys.Count; i++)
+            for (int i = 0; i < mPendingDestroys.Count; i++)
             {
-                if (sPendingDestroys[i].Value <= sNow + 0.0001f)
+                if (mPendingDestroys[i].Value <= mNow + 0.0001f)
                 {
-                    Object obj = sPendingDestroys[i].Key;
-                    sPendingDestroys.RemoveAt(i--);
+                    Object obj = mPendingDestroys[i].Key;
+                    mPendingDestroys.RemoveAt(i--);
                     DestroyNow(obj);
                 }
             }
@@ -199,7 +199,7 @@ namespace UnityEngine
         {
             if (obj != null)
             {
-                sPendingDestroys.Add(new KeyValuePair<Object, float>(obj, sNow + t));
+                mPendingDestroys.Add(new KeyValuePair<Object, float>(obj, mNow + t));
             }
         }
 

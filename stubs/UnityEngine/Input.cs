@@ -4,14 +4,14 @@ namespace UnityEngine
 {
     public static class Input
     {
-        internal static Vector3 sMousePosition;
-        internal static bool sMouseHeld;
-        private static bool sMouseWasHeld;
-        internal static bool sEscape;
+        internal static Vector3 mMousePosition;
+        internal static bool mMouseHeld;
+        private static bool mMouseWasHeld;
+        internal static bool mEscape;
 
         public static Vector3 mousePosition
         {
-            get { return sMousePosition; }
+            get { return mMousePosition; }
         }
 
         /// <summary>
@@ -29,28 +29,28 @@ namespace UnityEngine
 
         public static bool GetMouseButton(int button)
         {
-            return button == 0 && sMouseHeld;
+            return button == 0 && mMouseHeld;
         }
 
         public static bool GetMouseButtonDown(int button)
         {
-            return button == 0 && sMouseHeld && !sMouseWasHeld;
+            return button == 0 && mMouseHeld && !mMouseWasHeld;
         }
 
         public static bool GetMouseButtonUp(int button)
         {
-            return button == 0 && !sMouseHeld && sMouseWasHeld;
+            return button == 0 && !mMouseHeld && mMouseWasHeld;
         }
 
         public static bool GetKeyDown(KeyCode key)
         {
-            return key == KeyCode.Escape && sEscape;
+            return key == KeyCode.Escape && mEscape;
         }
 
         internal static void EndFrame()
         {
-            sMouseWasHeld = sMouseHeld;
-            sEscape = false;
+            mMouseWasHeld = mMouseHeld;
+            mEscape = false;
         }
     }
 

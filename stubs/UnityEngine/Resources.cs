@@ -96,11 +96,10 @@ namespace UnityEngine
 
         private static object ParseValue(string text, Type type)
         {
-            if (type == typeof(Vector3) || type == typeof(Vector2))
+            if (type == typeof(Vector3))
             {
                 string[] parts = text.Split(',');
-                Vector3 v = new Vector3(float.Parse(parts[0], CultureInfo.InvariantCulture), float.Parse(parts[1], CultureInfo.InvariantCulture));
-                return type == typeof(Vector3) ? v : (object)(Vector2)v;
+                return new Vector3(float.Parse(parts[0], CultureInfo.InvariantCulture), float.Parse(parts[1], CultureInfo.InvariantCulture));
             }
             return Convert.ChangeType(text, type, CultureInfo.InvariantCulture);
         }
