@@ -94,15 +94,7 @@ public static class Host
     /// </summary>
     public static bool Click(string name)
     {
-        BoxCollider target = null;
-        foreach (GameObject obj in Engine.ActiveObjects(null))
-        {
-            BoxCollider box = obj.GetComponent<BoxCollider>();
-            if (box != null && box.enabled && PathMatches(obj.transform, name.Split('/')))
-            {
-                target = box;
-            }
-        }
+        BoxCollider target = UICamera.Topmost(box => PathMatches(box.transform, name.Split('/')));
         if (target == null)
         {
             Console.WriteLine("nothing to click named " + name);

@@ -53,16 +53,26 @@ public class UICamera : MonoBehaviour
     public static bool Raycast(Vector3 inPos)
     {
         Vector3 point = UIRoot.ScreenToUI(inPos);
-        hoveredObject = null;
+        BoxCollider hit = Topmost(box => box.Contains(point));
+        hoveredObject = hit != null ? hit.gameObject : null;
+        return hoveredObject != null;
+    }
+
+    /// <summary>
+    /// The last enabled collider on an active object, in scene order, that match accepts.
+    /// </summary>
+    internal static BoxCollider Topmost(System.Predicate<BoxCollider> match)
+    {
+        BoxCollider found = null;
         foreach (GameObject obj in Engine.ActiveObjects(null))
         {
             BoxCollider box = obj.GetComponent<BoxCollider>();
-            if (box != null && box.enabled && box.Contains(point))
+            if (box != null && box.enabled && match(box))
             {
-                hoveredObject = obj;
+                found = box;
             }
         }
-        return hoveredObject != null;
+        return found;
     }
 
     void Update()
