@@ -90,11 +90,12 @@ public static class Host
 
     /// <summary>
     /// Clicks the centre of the topmost active object so named (or so ending, for a path such as
-    /// level3/btn_go) with an enabled collider; false, with a line saying so, when there is none.
+    /// level3/btn_go) with an enabled collider whose centre is on the screen and not clipped away;
+    /// false, with a line saying so, when there is none.
     /// </summary>
     public static bool Click(string name)
     {
-        BoxCollider target = UICamera.Topmost(box => PathMatches(box.transform, name.Split('/')));
+        BoxCollider target = UICamera.Topmost(box => PathMatches(box.transform, name.Split('/')) && UICamera.Hits(box, box.transform.UIPoint(box.center)));
         if (target == null)
         {
             Console.WriteLine("nothing to click named " + name);

@@ -87,6 +87,10 @@ public class MenuTests
         Host.Drag(500, PageGapY, 100, PageGapY);
         Assert.Equal("第2/2页", Play.Label("lb_world"));
         Assert.Contains("level21 (80, 742)", Host.Show());
+
+        Host.Drag(100, PageGapY, 500, PageGapY);
+        Play.Clicks("level3/btn_go");
+        Assert.Equal(3, Play.Screen<UI_Game>().mGameLv);
     }
 
     [Fact]
@@ -98,6 +102,7 @@ public class MenuTests
         Play.Clicks("btn_play", "btn_level");
 
         Assert.False(Host.Click("level26/btn_go"));
+        Assert.False(Host.Click("level3/btn_go"));
         Host.Tap(80, 568);
         Play.Screen<UI_SelectLevel>();
         Play.Clicks("btn_back");

@@ -53,9 +53,35 @@ public class UICamera : MonoBehaviour
     public static bool Raycast(Vector3 inPos)
     {
         Vector3 point = UIRoot.ScreenToUI(inPos);
-        BoxCollider hit = Topmost(box => box.Contains(point));
+        BoxCollider hit = Topmost(box => Hits(box, point));
         hoveredObject = hit != null ? hit.gameObject : null;
         return hoveredObject != null;
+    }
+
+    /// <summary>
+    /// Whether a UI point on the screen lies in the box and inside the clip region of every
+    /// clipping UIPanel on its object or above it.
+    /// </summary>
+    internal static bool Hits(BoxCollider box, Vector3 point)
+    {
+        Vector3 pixel = UIRoot.UIToScreen(point);
+        if (pixel.x < 0 || pixel.x > Screen.width || pixel.y < 0 || pixel.y > Screen.height || !box.Contains(point))
+        {
+            return false;
+        }
+        for (Transform t = box.transform; t != null; t = t.parent)
+        {
+            UIPanel panel = t.GetComponent<UIPanel>();
+            if (panel != null && panel.clipping != UIDrawCall.Clipping.None)
+            {
+                Vector3 centre = new Vector3(panel.baseClipRegion.x + panel.clipOffset.x, panel.baseClipRegion.y + panel.clipOffset.y);
+                if (!t.RectContains(centre, new Vector3(panel.baseClipRegion.z, panel.baseClipRegion.w), point))
+                {
+                    return false;
+                }
+            }
+        }
+        return true;
     }
 
     /// <summary>

@@ -42,9 +42,7 @@ namespace UnityEngine
         /// </summary>
         internal bool Contains(Vector3 point)
         {
-            Vector3 a = transform.UIPoint(center - size * 0.5f);
-            Vector3 b = transform.UIPoint(center + size * 0.5f);
-            return point.x >= Math.Min(a.x, b.x) && point.x <= Math.Max(a.x, b.x) && point.y >= Math.Min(a.y, b.y) && point.y <= Math.Max(a.y, b.y);
+            return transform.RectContains(center, size, point);
         }
     }
 

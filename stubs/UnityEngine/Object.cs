@@ -264,5 +264,15 @@ namespace UnityEngine
             }
             return point;
         }
+
+        /// <summary>
+        /// Whether a point in UI units lies in the local rectangle of this centre and size.
+        /// </summary>
+        internal bool RectContains(Vector3 center, Vector3 size, Vector3 point)
+        {
+            Vector3 a = UIPoint(center - size * 0.5f);
+            Vector3 b = UIPoint(center + size * 0.5f);
+            return point.x >= Math.Min(a.x, b.x) && point.x <= Math.Max(a.x, b.x) && point.y >= Math.Min(a.y, b.y) && point.y <= Math.Max(a.y, b.y);
+        }
     }
 }
