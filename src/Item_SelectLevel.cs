@@ -41,9 +41,8 @@ public class Item_SelectLevel : UIItem
     public override void OnButtonClick(string name, GameObject obj)
     {
         UIManager.ExitAllUI();
-        // Every level is started in Exist mode. The level number, not the mode, is what sets up
-        // the board.
-        UIManager.EnterUI<UI_Game>().InitData(Enum_GameMode.Exist, mLevel);
+        // The level number, not the mode, is what sets up the board.
+        UIManager.EnterUI<UI_Game>().InitData(Enum_GameMode.Level, mLevel);
     }
 
     public override void OnAssignNode(string name, GameObject obj)

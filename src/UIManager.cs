@@ -67,6 +67,7 @@ public class UIManager
     public static void ExitCurrentUI()
     {
         // Assumes at least one open screen; an empty stack throws here.
+        UIList[UIList.Count - 1].OnExit();
         GameObject.Destroy(UIList[UIList.Count - 1].gameObject);
         UIList.RemoveAt(UIList.Count - 1);
         if (UIList.Count > 0)
@@ -80,6 +81,7 @@ public class UIManager
     {
         for (int i = 0; i < UIList.Count; i++)
         {
+            UIList[i].OnExit();
             GameObject.Destroy(UIList[i].gameObject);
         }
         UIList.Clear();

@@ -113,13 +113,18 @@ public class UIPage : MonoBehaviour
                     __offsetPos = new Vector2(0, 0);
                 }
             }
-            else if (Input.GetTouch(0).phase == TouchPhase.Ended)
+            else if (Input.GetTouch(0).phase == TouchPhase.Ended || Input.GetTouch(0).phase == TouchPhase.Canceled)
             {
                 mMode = Mode.End;
             }
-            else
+            else if (Input.GetTouch(0).phase == TouchPhase.Began)
             {
                 mMode = Mode.Begin;
+            }
+            else
+            {
+                // A finger that pauses keeps the drag but does not move it.
+                __offsetPos = new Vector2(0, 0);
             }
 
         }

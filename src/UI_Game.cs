@@ -101,8 +101,8 @@ public class UI_Game : UILayer
     /// </summary>
     public void WaitMove()
     {
-        // Blocks taps while a box is sliding. WaitStop or the countdown in OnUpdate turns them
-        // back on.
+        // Blocks taps while a box is sliding. WaitStop, the countdown in OnUpdate or a reset turns
+        // them back on.
         mIsTouch = false;
     }
 
@@ -262,6 +262,9 @@ public class UI_Game : UILayer
         mGameMode = mode;
         mGameLv = lv;
         mGameScore = 0;
+        // A reset can come while a box slides or is selected, so taps start afresh.
+        mIsTouch = true;
+        mSelectBox = null;
         //获取最大积分
         if(mGameLv <= 0)
         {

@@ -83,7 +83,7 @@ public class UI_Result : UILayer
                 UI_Game o = UIManager.EnterUI<UI_Game>();
                 // This chooses the mode only. The level number passed in rebuilds the same board
                 // size and target.
-                o.InitData(mGamelevel==0?Enum_GameMode.Level:Enum_GameMode.Exist,mGamelevel);
+                o.InitData(mGamelevel>0?Enum_GameMode.Level:Enum_GameMode.Exist,mGamelevel);
                 break;
             case "btn_next":
                 UIManager.ExitAllUI();

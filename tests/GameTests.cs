@@ -85,6 +85,7 @@ public class GameTests
         UI_Game game = OpenLevel1();
 
         Assert.Equal(6, game.mBoxs.GetLength(0));
+        Assert.Equal(Enum_GameMode.Level, game.mGameMode);
         Assert.Equal(12, PieceCount(game));
         Assert.Equal("关卡：1", Play.Label("lb_game_level"));
         Assert.Equal("目标分：66", Play.Label("lb_total_score"));
@@ -189,6 +190,7 @@ public class GameTests
         Play.Clicks("btn_reset");
         UI_Game game = Play.Screen<UI_Game>();
         Assert.Equal(1, game.mGameLv);
+        Assert.Equal(Enum_GameMode.Level, game.mGameMode);
         Assert.Equal(12, PieceCount(game));
 
         FillBoard(game);
@@ -198,6 +200,15 @@ public class GameTests
         FillBoard(OpenLevel1());
         Host.Key("escape");
         Play.Screen<UI_MainMenu>();
+
+        Play.Clicks("btn_play", "btn_exist", "btn_10x10");
+        game = Play.Screen<UI_Game>();
+        SetBoard(game, Pattern);
+        game.CheckResult();
+        Play.Clicks("btn_reset");
+        game = Play.Screen<UI_Game>();
+        Assert.Equal(0, game.mGameLv);
+        Assert.Equal(Enum_GameMode.Exist, game.mGameMode);
     }
 
     [Fact]
@@ -208,9 +219,17 @@ public class GameTests
         SetBoard(game, Reds((0, 0)));
         Play.Printed();
 
+        // Reset while the piece slides, then with a piece selected: the new board takes taps and
+        // starts with nothing selected.
+        game.ChangeBoxPos(game.mBoxs[0, 0], new Vector2(5, 5), GameFindPath.FinPath(game.mBoxs, 0, 0, 5, 5));
         Play.Clicks("btn_reset");
         Assert.Equal(12, PieceCount(game));
         Assert.Contains("addGameEvent(StartGame, 1)", Play.Printed());
+        Item_GameBox piece = game.mBoxs.Cast<Item_GameBox>().First(box => box != null);
+        TapCell((int)piece.mBoxPos.x, (int)piece.mBoxPos.y);
+        Assert.Same(piece, game.mSelectBox);
+        Play.Clicks("btn_reset");
+        Assert.Null(game.mSelectBox);
 
         Play.Clicks("btn_back");
         Play.Screen<UI_MainMenu>();

@@ -65,7 +65,9 @@ namespace UnityEngine
     {
         Began,
         Moved,
+        Stationary,
         Ended,
+        Canceled,
     }
 
     public enum KeyCode
